@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class DescriptionController : MonoBehaviour {
+
+	void Start () {
+		transform.localScale = new Vector3 (Screen.width/700, Screen.width/700, 1);
+	}
+}

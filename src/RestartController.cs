@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class RestartController : MonoBehaviour {
+
+	void Start () {
+		transform.localScale = new Vector3 (Screen.width/250, Screen.width/250, 1);
+	}
+}
