@@ -28,7 +28,9 @@ public static class Program {
 			bubble.AddComponent<Collider> ();
 			bubble.AddComponent<BubbleController> ();
 			player.AddComponent<Collider> ();
-			player.AddComponent<PlayerController> ().pop = pop;
+			PlayerController controller = player.AddComponent<PlayerController> ();
+			controller.pop = pop;
+			controller.countText = countText;
 			BubbleCreator bubbleCreator3d = creator.AddComponent<BubbleCreator> ();
 			bubbleCreator3d.player = player.AddComponent<Rigidbody> ();
 			bubbleCreator3d.bubble = bubble;

@@ -1,7 +1,9 @@
 using UnityEngine;
+using UnityEngine.UI;
 
 public class PlayerController : MonoBehaviour {
 	public Object pop;
+	public Text countText;
 	private int count;
 	public float speed = 10.0f;
 	public float enlargeRate = 0.05f;
@@ -38,5 +40,6 @@ public class PlayerController : MonoBehaviour {
 	}
 
 	void SetCountText () {
+		countText.text = "Count: " + count.ToString();
 	}
 }

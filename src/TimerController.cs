@@ -49,5 +49,6 @@ public class TimerController : MonoBehaviour {
 		player.transform.localScale = new Vector3(0.25f, 0.25f, 1);
 		player.gameObject.SetActive(true);
 		TimerText.gameObject.SetActive(true);
+		restartButton.SetActive(false);
 	}
 }
