@@ -1,5 +1,4 @@
-// The start: does what the Unity editor's scene would do. It builds the 2D scene (or, with "3d", the 3D one),
-// wires the scripts' public fields, then runs frames from the commands it reads (README.md).
+// The start: builds and wires the 2D (or 3D) scene as the Unity editor would, then runs the commands it reads.
 using System;
 using UnityEngine;
 using UnityEngine.UI;
@@ -7,23 +6,23 @@ using UnityEngine.UI;
 public static class Program {
 	public static TimerController timer;
 
-	static GameObject New (string name, bool inScene = true) {
-		GameObject o = new GameObject (name);
-		if (inScene) Engine.objects.Add (o);
+	static GameObject New (string name) {
+		GameObject o = new (name);
+		Engine.objects.Add (o);
 		return o;
 	}
 
 	public static void Build (bool is3d) {
 		Engine.Load ();
-		GameObject bubble = New ("Bubble", false), pop = New ("Pop", false), player = New ("Player"), creator = New ("BubbleCreator");
+		GameObject bubble = new ("Bubble"), pop = new ("Pop"), player = New ("Player"), creator = New ("BubbleCreator");
 		bubble.tag = "Bubble";
 		bubble.transform.localScale = new Vector3 (0.1f, 0.1f, 0.1f);
 		pop.AddComponent<ParticleSystem> ();
 		pop.AddComponent<PopController> ();
+		bubble.AddComponent<SpriteRenderer> ();
 		player.transform.localScale = new Vector3 (0.25f, 0.25f, 1);
 		Text countText = New ("Count").AddComponent<Text> ();
 		if (is3d) {
-			bubble.AddComponent<Renderer> ();
 			bubble.AddComponent<Rigidbody> ();
 			bubble.AddComponent<Collider> ();
 			bubble.AddComponent<BubbleController> ();
@@ -36,7 +35,6 @@ public static class Program {
 			bubbleCreator3d.bubble = bubble;
 			return;
 		}
-		bubble.AddComponent<SpriteRenderer> ();
 		bubble.AddComponent<Rigidbody2D> ();
 		bubble.AddComponent<Collider2D> ();
 		bubble.AddComponent<BubbleController2d> ();
@@ -67,9 +65,8 @@ public static class Program {
 
 	public static void Run (string line) {
 		string[] w = line.Split (' ', StringSplitOptions.RemoveEmptyEntries);
-		Input.touches = new Touch[0];
-		if (w.Length == 0) {
-		} else if (w[0] == "esc") {
+		Input.touches = w.Length > 2 ? new[] { new Touch { position = new Vector2 (float.Parse (w[1]), float.Parse (w[2])) } } : new Touch[0];
+		if (w[0] == "esc") {
 			Input.keyDown = KeyCode.Escape;
 			Engine.Frame ();
 		} else if (w[0] == "restart") {
@@ -77,7 +74,6 @@ public static class Program {
 		} else if (w[0] == "timer") {
 			timer.gameObject.SendMessage ("setTimer", w[1]);
 		} else {
-			if (w.Length > 2) Input.touches = new[] { new Touch { position = new Vector2 (float.Parse (w[1]), float.Parse (w[2])) } };
 			for (int n = int.Parse (w[0]); n > 0 && !Engine.quit; n--) Engine.Frame ();
 		}
 	}

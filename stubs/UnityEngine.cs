@@ -1,13 +1,11 @@
-// Stands in for Unity, which cannot be had here: the members the scripts call, and in Engine the engine's part.
+// Stands in for Unity: the members the scripts call, and in Engine the loop that runs them.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine {
-	public struct Vector2 {
-		public float x, y;
-		public Vector2 (float x, float y) { this.x = x; this.y = y; }
+	public record struct Vector2 (float x, float y) {
 		public float magnitude => (float)Math.Sqrt (x*x + y*y);
 		public static float Distance (Vector2 a, Vector2 b) => new Vector2 (a.x-b.x, a.y-b.y).magnitude;
 		public static Vector2 operator * (Vector2 a, float f) => new Vector2 (a.x*f, a.y*f);
@@ -15,35 +13,23 @@ namespace UnityEngine {
 		public static implicit operator Vector2 (Vector3 v) => new Vector2 (v.x, v.y);
 	}
 
-	public struct Vector3 {
-		public float x, y, z;
-		public Vector3 (float x, float y, float z = 0) { this.x = x; this.y = y; this.z = z; }
+	public record struct Vector3 (float x, float y, float z = 0) {
 		public static Vector3 operator + (Vector3 a, Vector3 b) => new Vector3 (a.x+b.x, a.y+b.y, a.z+b.z);
 		public static Vector3 operator * (Vector3 a, float f) => new Vector3 (a.x*f, a.y*f, a.z*f);
 		public static float Distance (Vector3 a, Vector3 b) => new Vector2 (Vector2.Distance (a, b), a.z-b.z).magnitude;
 		public override string ToString () => $"({x:0.00}, {y:0.00}, {z:0.00})";
 	}
 
-	public struct Vector4 {
-		public float x, y, z, w;
-		public Vector4 (float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
-		public override string ToString () => $"({x:0.00}, {y:0.00}, {z:0.00}, {w:0.00})";
-	}
+	public record struct Vector4 (float x, float y, float z, float w);
 
-	public struct Quaternion {
-		public static Quaternion identity;
-		public static Quaternion Euler (float x, float y, float z) => identity;
-	}
+	public struct Quaternion { public static Quaternion identity; public static Quaternion Euler (float x, float y, float z) => identity; }
 
 	public static class Mathf { public static float Floor (float f) => (float)Math.Floor (f); }
-	public static class Random {
-		static System.Random rng = new System.Random ();
-		public static float value => (float)rng.NextDouble ();
-	}
+	public static class Random { public static float value => (float)System.Random.Shared.NextDouble (); }
 	public static class Screen { public static int width = 1080, height = 1920; }
 	public static class Time { public static float deltaTime = 0.02f, time; }
 	public static class Physics { public static Vector3 gravity; }
-	public static class Application { public static void Quit () { Engine.quit = true; } }
+	public static class Application { public static void Quit () => Engine.quit = true; }
 	public struct Touch { public Vector2 position; }
 	public enum KeyCode { Escape }
 	public static class Input {
@@ -57,7 +43,7 @@ namespace UnityEngine {
 	public class Object {
 		public string name;
 		public static Object Instantiate (Object original, Vector3 position, Quaternion rotation) {
-			GameObject o = (GameObject)original, copy = new GameObject (o.name + "(Clone)") { tag = o.tag };
+			GameObject o = (GameObject)original, copy = new (o.name + "(Clone)") { tag = o.tag };
 			foreach (Component c in o.components) {
 				Component n = (Component)Activator.CreateInstance (c.GetType ());
 				foreach (FieldInfo f in c.GetType ().GetFields ()) f.SetValue (n, f.GetValue (c));
@@ -68,28 +54,26 @@ namespace UnityEngine {
 			Engine.objects.Add (copy);
 			return copy;
 		}
-		public static void Destroy (Object obj) { Engine.objects.Remove (obj as GameObject); }
-		public static void DestroyObject (Object obj) { Destroy (obj); }
+		public static void Destroy (Object obj) => Engine.objects.Remove ((GameObject)obj);
+		public static void DestroyObject (Object obj) => Destroy (obj);
 	}
 
 	public class GameObject : Object {
 		public string tag;
 		public bool activeSelf = true;
-		internal List<Component> components = new List<Component> ();
+		internal List<Component> components = new ();
 		public GameObject (string name) { this.name = name; }
 		public GameObject gameObject => this;
 		public Transform transform => GetComponent<Transform> () ?? AddComponent<Transform> ();
 		public bool CompareTag (string t) => tag == t;
-		public void SetActive (bool value) { activeSelf = value; }
+		public void SetActive (bool value) => activeSelf = value;
 		public T GetComponent<T> () => components.OfType<T> ().FirstOrDefault ();
 		public T AddComponent<T> () where T : Component, new () {
 			T c = new T { gameObject = this };
 			components.Add (c);
 			return c;
 		}
-		public void SendMessage (string methodName, object value = null) {
-			foreach (MonoBehaviour b in components.OfType<MonoBehaviour> ().ToList ()) b.Call (methodName, value);
-		}
+		public void SendMessage (string methodName, object value = null) => components.OfType<MonoBehaviour> ().ToList ().ForEach (b => b.Call (methodName, value));
 		public static GameObject[] FindGameObjectsWithTag (string t) => Engine.objects.Where (o => o.activeSelf && o.tag == t).ToArray ();
 	}
 
@@ -101,7 +85,7 @@ namespace UnityEngine {
 
 	public class MonoBehaviour : Component {
 		internal bool started;
-		public static void print (object message) { Console.WriteLine (message); }
+		public static void print (object message) => Console.WriteLine (message);
 		internal void Call (string methodName, object value) {
 			MethodInfo m = GetType ().GetMethod (methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 			m?.Invoke (this, m.GetParameters ().Length > 0 ? new[] { value } : null);
@@ -115,18 +99,20 @@ namespace UnityEngine {
 	}
 	public class RectTransform : Component { public Vector2 sizeDelta; }
 
-	// AddForce changes the velocity (mass 1); each fixed step moves the body by it, slowed by drag.
 	public class Body : Component {
 		public Vector3 velocity;
 		public float drag;
+		public Vector3 position => transform.position;
 		public void AddForce (Vector3 force) => velocity += force * Time.deltaTime;
 	}
-	public class Rigidbody : Body { public Vector3 position => transform.position; }
-	public class Rigidbody2D : Body { public Vector2 position => transform.position; }
+	public class Rigidbody : Body {}
+	public class Rigidbody2D : Body { public new Vector2 position => transform.position; }
 	public class Collider : Component {}
 	public class Collider2D : Component {}
-	public class Renderer : Component { internal bool seen; }
-	public class SpriteRenderer : Renderer { public Vector4 color = new Vector4 (1, 1, 1, 1); }
+	public class SpriteRenderer : Component {
+		public Vector4 color = new Vector4 (1, 1, 1, 1);
+		internal bool seen;
+	}
 	public class ParticleSystem : Component {
 		public float duration = 1;
 		float made = Time.time;
@@ -134,23 +120,23 @@ namespace UnityEngine {
 	}
 
 	public static class Engine {
-		public static List<GameObject> objects = new List<GameObject> ();
+		public static List<GameObject> objects = new ();
 		public static bool quit;
-		static HashSet<(Component, Component)> touching = new HashSet<(Component, Component)> ();
+		static HashSet<(Component, Component)> touching = new ();
 
-		public static void Load () { objects.Clear (); touching.Clear (); Time.time = 0; quit = false; }
+		public static void Load () { objects.Clear (); Time.time = 0; quit = false; }
 
 		public static void Frame () {
 			Each ("Start");
 			Each ("FixedUpdate");
 			foreach (Body b in Live<Body> ()) {
-				b.velocity = b.velocity * (1 - b.drag * Time.deltaTime);
+				b.velocity *= 1 - b.drag * Time.deltaTime;
 				b.transform.position += b.velocity * Time.deltaTime;
 			}
 			Trigger<Collider2D> ("OnTriggerEnter2D");
 			Trigger<Collider> ("OnTriggerEnter");
 			Each ("Update");
-			foreach (Renderer r in Live<Renderer> ()) {
+			foreach (SpriteRenderer r in Live<SpriteRenderer> ()) {
 				Transform t = r.transform;
 				bool on = Math.Abs (t.position.x) - t.localScale.x/2 < 5f*Screen.width/Screen.height && Math.Abs (t.position.y) - t.localScale.x/2 < 5;
 				if (r.seen && !on) r.gameObject.SendMessage ("OnBecameInvisible");
@@ -171,7 +157,6 @@ namespace UnityEngine {
 			}
 		}
 
-		// Colliders are circles of diameter localScale.x.
 		static void Trigger<T> (string message) where T : Component {
 			List<T> all = Live<T> ();
 			foreach (T a in all) foreach (T b in all) {
