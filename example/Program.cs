@@ -14,6 +14,7 @@ public static class Program {
 
 	public static void Build (bool is3d) {
 		Engine.Load ();
+		// The prefabs, Bubble and Pop, stay out of the scene.
 		GameObject bubble = new ("Bubble"), pop = new ("Pop"), player = New ("Player"), creator = New ("BubbleCreator");
 		bubble.tag = "Bubble";
 		bubble.transform.localScale = new Vector3 (0.1f, 0.1f, 0.1f);
