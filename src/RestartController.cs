@@ -3,6 +3,6 @@ using UnityEngine;
 public class RestartController : MonoBehaviour {
 
 	void Start () {
-		transform.localScale = new Vector3 (Screen.width/250, Screen.width/250, 1);
+		transform.localScale = new Vector3 (Screen.width/250f, Screen.width/250f, 1);
 	}
 }

@@ -129,12 +129,12 @@ public class GameTests {
 
 	[Fact]
 	public void ButtonsAndDescriptionFitTheScreen () {
-		Screen.width = 1440;
+		Screen.width = 600;
 		Play (false, "0");
 		Find ("RestartButton").SetActive (true);
 		Run ("1");
 		Screen.width = 1080;
-		Assert.Equal (new[] { 5f, 5f, 2f }, new[] { Scale ("StartButton"), Scale ("RestartButton"), Scale ("Description") });
+		Assert.Equal (new[] { 2.4f, 2.4f, 600/700f }, new[] { Scale ("StartButton"), Scale ("RestartButton"), Scale ("Description") });
 	}
 
 	[Fact]
