@@ -16,9 +16,7 @@ public class BubbleController2d : MonoBehaviour {
 	}
 
 	void FixedUpdate () {
-		Vector3 scal = transform.localScale;
-
-		if (scal.x < size) {
+		if (transform.localScale.x < size) {
 			transform.localScale += new Vector3(enlargeRate, enlargeRate, enlargeRate);
 		}
 
