@@ -36,7 +36,7 @@ public class PlayerController2d : MonoBehaviour {
 		if (Input.touchCount > 0) {
 			Vector2 touchPosition = Input.GetTouch(0).position;
 			Vector2 newTargetPos = new Vector2((touchPosition.x-Screen.width/2)/Screen.height*10, 
-			                             (Input.GetTouch(0).position.y-Screen.height/2)/Screen.height*10);
+			                             (touchPosition.y-Screen.height/2)/Screen.height*10);
 
 			Vector2 newAcc = new Vector2(newTargetPos.x-transform.position.x, newTargetPos.y-transform.position.y);
 
