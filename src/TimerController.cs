@@ -24,7 +24,7 @@ public class TimerController : MonoBehaviour {
 		}
 		
 		if (timeLeft < 0) {
-			player.gameObject.SetActive(false);
+			player.SetActive(false);
 			TimerText.gameObject.SetActive(false);
 			Application.Quit();
 		} else {
@@ -47,7 +47,7 @@ public class TimerController : MonoBehaviour {
 		player.transform.localPosition = new Vector3 (0, 0, -1);
 		player.GetComponent<SpriteRenderer>().color = new Vector4(1, 1, 1, 1);
 		player.transform.localScale = new Vector3(0.25f, 0.25f, 1);
-		player.gameObject.SetActive(true);
+		player.SetActive(true);
 		TimerText.gameObject.SetActive(true);
 		restartButton.SetActive(false);
 	}

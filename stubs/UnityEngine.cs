@@ -63,7 +63,6 @@ namespace UnityEngine {
 		public bool activeSelf = true;
 		internal List<Component> components = new ();
 		public GameObject (string name) { this.name = name; }
-		public GameObject gameObject => this;
 		public Transform transform => GetComponent<Transform> () ?? AddComponent<Transform> ();
 		public bool CompareTag (string t) => tag == t;
 		public void SetActive (bool value) => activeSelf = value;
